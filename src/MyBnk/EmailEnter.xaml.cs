@@ -1,0 +1,46 @@
+/*
+ * Page for entering an e-mail address. With a pay id, it builds an EmailEnterViewModel for e-mail
+ * notifications and sets it as both InitializeOnLoad and DataContext before the XAML loads, so
+ * bindings find it at once. The parameterless constructor sets no data context. Initialization
+ * closes the kiosk lock.
+ */
+using Dispatcher.Commands;
+using Dispatcher.Context;
+using Dispatcher.Helpers;
+using Dispatcher.Xaml.MyBnk.ViewModels;
+using Garvifen.BusinessObjects;
+using Garvifen.BusinessObjects.Valuables;
+using System;
+using System.Runtime.InteropServices.ComTypes;
+using System.Windows;
+using System.Windows.Controls;
+using Dispatcher.Controls;
+using Dispatcher.Xaml.MyBnk.Controls;
+using Interfaces.ClientService;
+using Interfaces.PosTerminal.Enums;
+using PaymentMethod = Garvifen.BusinessObjects.Payments.PaymentMethod;
+
+namespace Dispatcher.Xaml.MyBnk
+{
+    public partial class EmailEnter
+    {
+        public EmailEnter()
+        {
+            InitializeComponent();
+        }
+
+        public EmailEnter(long? payId)
+        {
+            InitializeOnLoad = new EmailEnterViewModel(payId, Garvifen.BusinessObjects.Payments.NotificationType.Email);
+            DataContext = InitializeOnLoad;
+            InitializeComponent();
+        }
+
+        protected override void OnInitialized(EventArgs e)
+        {
+            base.OnInitialized(e);
+            // Runs once the page's XAML is initialized and passes null as the lock.
+            RequisitesValidator.CloseKioskLock(null);
+        }
+    }
+}
