@@ -15,7 +15,6 @@ using Interfaces.DB;
 using Interfaces.PosTerminal;
 using Interfaces.PosTerminal.Enums;
 using Garvifen.BusinessObjects;
-using Garvifen.BusinessObjects.Client;
 using Garvifen.BusinessObjects.Exceptions;
 using Garvifen.BusinessObjects.NonCashPayments;
 using Garvifen.BusinessObjects.PR;
