@@ -168,6 +168,8 @@ namespace Dispatcher.Helpers
                 MessageTimer.Stop();
                 _messageShown = message;
                 Window.DialogText.Text = text;
+                // A message lets taps through to the page; the other dialogs hold it.
+                Window.DialogArea.IsHitTestVisible = !message;
                 Window.DialogArea.Visibility = text == null ? Visibility.Collapsed : Visibility.Visible;
             });
         }
