@@ -4,7 +4,6 @@
  */
 using System;
 using System.Threading;
-using Garvifen.BusinessObjects.DataKeys;
 using Interfaces.PosTerminal;
 using Interfaces.PosTerminal.Enums;
 using Interfaces.PosTerminal.Events;

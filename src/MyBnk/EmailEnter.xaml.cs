@@ -4,19 +4,9 @@
  * bindings find it at once. The parameterless constructor sets no data context. Initialization
  * closes the kiosk lock.
  */
-using Dispatcher.Commands;
 using Dispatcher.Context;
-using Dispatcher.Helpers;
 using Dispatcher.Xaml.MyBnk.ViewModels;
-using Garvifen.BusinessObjects;
 using System;
-using System.Runtime.InteropServices.ComTypes;
-using System.Windows;
-using System.Windows.Controls;
-using Dispatcher.Controls;
-using Interfaces.ClientService;
-using Interfaces.PosTerminal.Enums;
-using PaymentMethod = Garvifen.BusinessObjects.Payments.PaymentMethod;
 
 namespace Dispatcher.Xaml.MyBnk
 {

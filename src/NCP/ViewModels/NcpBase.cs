@@ -10,12 +10,10 @@ using Interfaces.ClientService;
 using Garvifen.BusinessObjects.NonCashPayments;
 using Garvifen.BusinessObjects.Payments;
 using System;
-using System.Runtime.CompilerServices;
 using Dispatcher.Commands;
 using Dispatcher.Context;
 using Dispatcher.Controls;
 using Dispatcher.Helpers;
-using Utilities;
 
 namespace Dispatcher.Xaml.NCP.ViewModels
 {

@@ -5,12 +5,9 @@
  * router for the current payment method loads the next page. If the page is left without that
  * success, the entered amount is cleared and the POS payment manager is disposed.
  */
-using Interfaces.ClientService;
 using Garvifen.BusinessObjects.NonCashPayments;
-using Garvifen.BusinessObjects.Payments;
 using System;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Dispatcher.Context;
 using Dispatcher.Controls;
 using Dispatcher.Helpers;

@@ -4,13 +4,9 @@
  * the cash sums are set to the total with commission, the client services are paid and the final
  * page loads. A rejected code leaves the customer on this page.
  */
-using Interfaces.ClientService;
 using Garvifen.BusinessObjects.NonCashPayments;
-using System.Runtime.CompilerServices;
 using Dispatcher.Context;
-using Dispatcher.Controls;
 using Dispatcher.Helpers;
-using Utilities;
 using RelayCommand = Dispatcher.Controls.Commands.RelayCommand;
 
 namespace Dispatcher.Xaml.NCP.ViewModels
