@@ -23,7 +23,7 @@ namespace Dispatcher.Xaml.NCP.ViewModels
         /// <summary>
         /// Resolved lazily, so it is only created when Uninitialize needs to dispose it.
         /// </summary>
-        private readonly Lazy<IPosPaymentManager> _posPaymentReceiver =
+        private readonly Lazy<IPosPaymentManager> _posPaymentManager =
             new Lazy<IPosPaymentManager>(DependencyManager.Resolve<IPosPaymentManager>);
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Dispatcher.Xaml.NCP.ViewModels
             }
 
             ClientService.UserMoneyInput = null;
-            _posPaymentReceiver.Value?.Dispose();
+            _posPaymentManager.Value?.Dispose();
         }
     }
 }
