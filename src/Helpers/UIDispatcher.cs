@@ -113,7 +113,7 @@ namespace Dispatcher.Helpers
 
         public static void ShowValidationWindow()
         {
-            ShowDialog(Texts[1750], message: false);
+            ShowWaitWindow(1750);
         }
 
         public static void ShowWaitWindow(int textId)
